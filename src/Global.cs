@@ -140,7 +140,13 @@ public class Global : MonoBehaviour {
 	}
 
 	public string AdmobID() {
-		return "";
+		switch(platform()) {
+			case "ios": return AppleAdmob;
+			case "android": return GooglePlayAdmob;
+			case "amazon": return AmazonAdmob;
+			case "windows": return WindowsAdmob;
+			default: return string.Empty;
+		}
 	}
 
 	/// <summary>
