@@ -107,6 +107,7 @@ public class Scene
 				tutorial.tutorial = new[] { "Tap to ride", "Tilt to balance", "Reach the flag" };
 				tutorial.initialDelay = 1;
 				tutorial.labelStyle.fontSize = 24;
+				tutorial.labelStyle.normal.textColor = Color.white;
 				GameObject crate = Child(level, "Crate", true);
 				crate.transform.position = new Vector3(3, 0.5f, 0);
 				crate.AddComponent<Rigidbody>();
@@ -154,7 +155,7 @@ public class Scene
 	}
 
 	/// <summary>Sets a private [SerializeField] field, as Unity's scene loading does.</summary>
-	static void Serialize(object target, string field, object value)
+	public static void Serialize(object target, string field, object value)
 	{
 		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
 	}

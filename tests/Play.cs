@@ -33,6 +33,9 @@ public abstract class Play : IDisposable
 		foreach (string line in lines) Scene.Run(line);
 	}
 
+	protected string Log() { return File.ReadAllText(Path.Combine(Data, "Player.log")); }
+	protected static GameObject Find(string name) { return GameObject.Find(name); }
+
 	protected List<string> Opened() { return Output.ToString().Split('\n').Where(l => l.StartsWith("OpenURL ")).Select(l => l.Substring(8).Trim()).ToList(); }
 
 	/// <summary>The queued hits, each as its Measurement Protocol parameters.</summary>
