@@ -214,6 +214,7 @@ public class BrandingBar : MonoBehaviour
 				counter = 0;
 			}
 			
+			miniLogoRect.y = Screen.height - 45;
 			// Each row covers 1/13 of the sheet height, matching 13 rows numbered 0 to 12.
 			GUI.DrawTextureWithTexCoords(miniLogoRect,miniLogo,new Rect(0.5f * column, 0.0769230f * row, 0.45f, 0.0769230f),true);
 			
@@ -271,23 +272,23 @@ public class BrandingBar : MonoBehaviour
 		// SetPixel coordinates start at 0, so indices 1 to 10 put row 1 and column 0 outside the
 		// texture.
 		gradiant = new Texture2D(10,1);
-		gradiant.SetPixel(1,1,new Color(152,0,0));
-		gradiant.SetPixel(2,1,new Color(255,153,0));
-		gradiant.SetPixel(3,1,new Color(255,204,0));
-		gradiant.SetPixel(4,1,new Color(153,204,0));
-		gradiant.SetPixel(5,1,new Color(0,153,255));
-		gradiant.SetPixel(6,1,new Color(0,0,204));
-		gradiant.SetPixel(7,1,new Color(102,0,153));
-		gradiant.SetPixel(8,1,new Color(152,0,0));
-		gradiant.SetPixel(9,1,new Color(152,0,0));
-		gradiant.SetPixel(10,1,new Color(152,0,0));
+		gradiant.SetPixel(1,1,new Color32(152,0,0,255));
+		gradiant.SetPixel(2,1,new Color32(255,153,0,255));
+		gradiant.SetPixel(3,1,new Color32(255,204,0,255));
+		gradiant.SetPixel(4,1,new Color32(153,204,0,255));
+		gradiant.SetPixel(5,1,new Color32(0,153,255,255));
+		gradiant.SetPixel(6,1,new Color32(0,0,204,255));
+		gradiant.SetPixel(7,1,new Color32(102,0,153,255));
+		gradiant.SetPixel(8,1,new Color32(152,0,0,255));
+		gradiant.SetPixel(9,1,new Color32(152,0,0,255));
+		gradiant.SetPixel(10,1,new Color32(152,0,0,255));
 		
 		gradiant.filterMode = FilterMode.Bilinear;
 		gradiant.wrapMode = TextureWrapMode.Clamp;
 		gradiant.Apply();
 		
 		gradiantBase = new Texture2D(1,1);
-		gradiantBase.SetPixel(1,1,new Color(152,0,0));
+		gradiantBase.SetPixel(1,1,new Color32(152,0,0,255));
 		gradiantBase.wrapMode = TextureWrapMode.Clamp;
 		gradiantBase.Apply();
 

@@ -95,8 +95,8 @@ public class Global : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		if(Global.myInstance) {
-			DestroyImmediate(this);
 			DestroyImmediate(this.gameObject);
+			DestroyImmediate(this);
 			return;
 		}
 		webAd = 0;

@@ -29,9 +29,8 @@ public class IHASquare : MonoBehaviour {
 		if (Global.getAdInfo() != null) {
 			Texture NewAdTexture = Global.getAdInfo ().Image;
 			Texture CurrentAdTexture = AdvertTexture.GetComponent<UITexture> ().mainTexture;
-			// Treated as already shown when the texture is unchanged and is not the default
-			// advert.
-			bool hasBeenShownBefore = (CurrentAdTexture == NewAdTexture)&&(CurrentAdTexture!=Global.myInstance.defaultAd);
+			// Treated as already shown when the texture is unchanged.
+			bool hasBeenShownBefore = (CurrentAdTexture == NewAdTexture);
 	        AdvertTexture.GetComponent<UITexture>().mainTexture = Global.getAdInfo().Image;		
 			
 			StoreLink = Global.getAdInfo().ClickURL;

@@ -216,10 +216,9 @@ public class MenuManager : MonoBehaviour
 	public void LoadNextLevel()
 	{
 		_WinScreen.SetActive (false);
-		_LevelNumber += 1;
-		if(_LevelNumber < 21)
+		if(_LevelNumber < 20)
 		{
-			LoadLevel(_LevelNumber);
+			LoadLevel(_LevelNumber + 1);
 		}
 		else
 		{

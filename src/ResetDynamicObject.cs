@@ -30,13 +30,8 @@ public class ResetDynamicObject : MonoBehaviour
             rigidbody.velocity = Vector3.zero;
             rigidbody.angularVelocity = Vector3.zero;
 
-            // A prop that starts exactly at the world origin gets only its velocity zeroed, never
-            // its pose restored.
-            if (_OriginalPosition != Vector3.zero)
-            {
-                transform.position = _OriginalPosition;
-                transform.rotation = _OriginalRotation;
-            }
+            transform.position = _OriginalPosition;
+            transform.rotation = _OriginalRotation;
 
             _ResetTimerValue = _ResetTimer;
         }

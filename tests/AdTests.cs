@@ -1,4 +1,5 @@
 using System.Linq;
+using MG.Events;
 using UnityEngine;
 using Xunit;
 
@@ -36,6 +37,11 @@ public class AdTests : Play
 		Assert.Equal(2, HouseAdEvents("AdShown"));
 		Assert.Equal(new[] { Portal + "ad/2" }, Opened());
 		Assert.Equal(1, HouseAdEvents("AdClicked"));
+
+		Global.OnInHouseReceived(null, new EventBannerArgs { Image = Scene.Manager.defaultAd, ClickURL = Portal + "ad/3" });
+		Run("wait 1");
+		Assert.Equal("DefaultAd", Advert());
+		Assert.Equal(3, HouseAdEvents("AdShown"));
 	}
 
 	[Fact]

@@ -174,7 +174,7 @@ public class MenuTests : Play
 	}
 
 	[Fact]
-	public void APropGoesBackToItsStartingPoseEveryResetTimerAndOneStartedAtTheOriginOnlyStops()
+	public void APropStopsAndGoesBackToItsStartingPoseEveryResetTimerEvenFromTheOrigin()
 	{
 		Start();
 		Run("tap Play", "ad close", "wait 0.1");
@@ -192,7 +192,7 @@ public class MenuTests : Play
 		Run("wait 1");
 		Assert.Equal(new Vector3(3, 0.5f, 0), crate.transform.position);
 		Assert.Equal(Vector3.zero, crate.rigidbody.velocity);
-		Assert.Equal(new Vector3(9, -2, 0), ball.transform.position);
+		Assert.Equal(Vector3.zero, ball.transform.position);
 		Assert.Equal(Vector3.zero, ball.rigidbody.velocity);
 	}
 }

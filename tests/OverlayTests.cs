@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -47,11 +48,14 @@ public class OverlayTests : Play
 		string[] drawn = GUI.drawn.Select(d => d.what + " " + d.rect).ToArray();
 		Assert.Contains("GradStripe " + new Rect(0, 720, 7388, 50), drawn);
 		Assert.Contains("moreGames " + new Rect(1125, 720, 155, 50), drawn);
-		Assert.Contains("miniLogo_Sprite " + new Rect(5, 675, 64, 45), drawn);
+		Assert.Contains("miniLogo_Sprite " + new Rect(5, 725, 64, 45), drawn);
 		Assert.Contains("Playstore_ico " + new Rect(70, 720, 50, 50), drawn);
 		Assert.Contains("Amazon_ico " + new Rect(125, 720, 50, 50), drawn);
 		Assert.DoesNotContain(drawn, d => d.StartsWith("Appstore_ico") || d.StartsWith("Getit_ico"));
-		Run("click 1200 740", "click 30 700", "click 90 740", "click 150 740");
+		Texture2D gradiant = (Texture2D)typeof(BrandingBar).GetField("gradiant", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Scene.Bar);
+		Assert.Equal(new Color32(255, 153, 0, 255), gradiant.GetPixel(2, 0));
+		Assert.Equal(new Color32(102, 0, 153, 255), gradiant.GetPixel(7, 0));
+		Run("click 1200 740", "click 30 740", "click 90 740", "click 150 740");
 		Assert.Equal(new[] { "http://www.games-portal.example/tag/unity", FOG.API.PortalURL, Global.APPSTORE_GOOGLE, Global.APPSTORE_AMAZON }, Opened());
 
 		new GameObject("Second Bar").AddComponent<BrandingBar>();

@@ -191,7 +191,7 @@ namespace UnityEngine {
 				go.transform.parent = null;
 			} else {
 				o.destroyed = true;
-				if(o is Component c) c.gameObject.components.Remove(c);
+				if(o is Component c) c.owner.components.Remove(c);
 			}
 		}
 

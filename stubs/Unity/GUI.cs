@@ -16,10 +16,10 @@ namespace UnityEngine {
 			this.height = height;
 			pixels = new Color[width * height];
 		}
-		/// <summary>A pixel outside the texture is left alone.</summary>
-		public void SetPixel(int x, int y, Color color) {
-			if(x >= 0 && x < width && y >= 0 && y < height) pixels[y * width + x] = color;
-		}
+		/// <summary>A pixel outside the texture wraps round or clamps to the edge, by wrapMode.</summary>
+		public void SetPixel(int x, int y, Color color) { pixels[Index(y, height) * width + Index(x, width)] = color; }
+		public Color GetPixel(int x, int y) { return pixels[Index(y, height) * width + Index(x, width)]; }
+		int Index(int i, int size) { return wrapMode == TextureWrapMode.Clamp ? System.Math.Clamp(i, 0, size - 1) : (i % size + size) % size; }
 		public void Apply() { }
 	}
 

@@ -61,7 +61,12 @@ namespace UnityEngine {
 	}
 
 	public class Component : Object {
-		public GameObject gameObject { get; internal set; }
+		internal GameObject owner;
+		/// <summary>Throws once the component is destroyed, as in Unity.</summary>
+		public GameObject gameObject {
+			get { if(destroyed) throw new MissingReferenceException(GetType().Name + " has been destroyed"); return owner; }
+			internal set { owner = value; }
+		}
 		public Transform transform { get { return gameObject.transform; } }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
@@ -138,5 +143,9 @@ namespace UnityEngine {
 
 	public class UnityException : Exception {
 		public UnityException(string message) : base(message) { }
+	}
+
+	public class MissingReferenceException : Exception {
+		public MissingReferenceException(string message) : base(message) { }
 	}
 }

@@ -56,6 +56,12 @@ namespace UnityEngine {
 		public static Color white { get { return new Color(1, 1, 1); } }
 	}
 
+	public struct Color32 {
+		public byte r, g, b, a;
+		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static implicit operator Color(Color32 c) { return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f); }
+	}
+
 	public static class Mathf {
 		public static float Max(float a, float b) { return Math.Max(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
