@@ -17,9 +17,10 @@ namespace UnityEngine {
 			pixels = new Color[width * height];
 		}
 		/// <summary>A pixel outside the texture wraps round or clamps to the edge, by wrapMode.</summary>
-		public void SetPixel(int x, int y, Color color) { pixels[Index(y, height) * width + Index(x, width)] = color; }
-		public Color GetPixel(int x, int y) { return pixels[Index(y, height) * width + Index(x, width)]; }
-		int Index(int i, int size) { return wrapMode == TextureWrapMode.Clamp ? System.Math.Clamp(i, 0, size - 1) : (i % size + size) % size; }
+		public void SetPixel(int x, int y, Color color) { pixels[Index(x, y)] = color; }
+		public Color GetPixel(int x, int y) { return pixels[Index(x, y)]; }
+		int Index(int x, int y) { return Wrap(y, height) * width + Wrap(x, width); }
+		int Wrap(int i, int size) { return wrapMode == TextureWrapMode.Clamp ? System.Math.Clamp(i, 0, size - 1) : (i % size + size) % size; }
 		public void Apply() { }
 	}
 
