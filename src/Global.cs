@@ -104,7 +104,7 @@ public class Global : MonoBehaviour {
 		DontDestroyOnLoad(this.gameObject);
 		// Taking the larger ratio fills the screen on the tighter axis. For example, 2048x1536
 		// gives max(2.0, 2.4) = 2.4.
-		Global.aspect = Mathf.Max((float)Screen.width / (float)originalWidth, (float)Screen.height / (float)originalHeight);
+		Global.aspect = Mathf.Max((float)Screen.width / originalWidth, (float)Screen.height / originalHeight);
 		// An analytics failure is caught here so the ad hookups below still run.
 		try { //are we using analytics?
 			setAnalytics();
@@ -186,8 +186,8 @@ public class Global : MonoBehaviour {
 		style.normal.textColor = borderColour;
 		int oldTextSize = style.fontSize;
 		// For example, size 20 at aspect 1.5 becomes 30.
-		style.fontSize = Mathf.CeilToInt((float)style.fontSize * aspect); //match fontSize to aspect (for lower-res)
-		int borderPixelThickness = Mathf.CeilToInt((float)borderThickness * aspect);
+		style.fontSize = Mathf.CeilToInt(style.fontSize * aspect); //match fontSize to aspect (for lower-res)
+		int borderPixelThickness = Mathf.CeilToInt(borderThickness * aspect);
 		Rect borderLocation;
 		borderLocation = new Rect(labelRect);
 		// Moving only the min edge shifts left-aligned text while the opposite edge stays put.
@@ -230,7 +230,7 @@ public class Global : MonoBehaviour {
 		GUI.DrawTexture(r, myInstance.webAds[myInstance.webAd]);
 		if(GUI.Button(r, string.Empty, GUIStyle.none)) moreGames();
 		if(myInstance.adBorder) {
-			float s = r.width / (float)myInstance.defaultAd.width;
+			float s = r.width / myInstance.defaultAd.width;
 			// The border is scaled by drawn width over defaultAd width and truncated. A 256-wide
 			// rect with a 512-wide defaultAd gives 15 * 0.5 = 7.5, which becomes 7.
 			int borderThickness = (int)(myInstance.adBorderThickness * s);
@@ -252,7 +252,7 @@ public class Global : MonoBehaviour {
 		}
 		GUI.DrawTexture(r, adInfo.Image);
 		if(myInstance.adBorder) {
-			float s = r.width / (float)myInstance.defaultAd.width;
+			float s = r.width / myInstance.defaultAd.width;
 			int borderThickness = (int)(myInstance.adBorderThickness * s);
 			Rect border = new Rect(r.xMin - borderThickness, r.yMin - borderThickness, r.width + 2 * borderThickness, r.height + 2 * borderThickness);
 			GUI.DrawTexture(border, myInstance.adBorder);
@@ -385,7 +385,7 @@ public class Global : MonoBehaviour {
 			print("Analytix initialization error: " + e);
 		}
 		// The stored opt-out is applied only when its key exists.
-		if(PlayerPrefs.HasKey("GoogleUniversalAnalytics_optOut")) Analytics.gua.analyticsDisabled = (PlayerPrefs.GetInt("GoogleUniversalAnalytics_optOut", 0) != 0) ? true : false;
+		if(PlayerPrefs.HasKey("GoogleUniversalAnalytics_optOut")) Analytics.gua.analyticsDisabled = PlayerPrefs.GetInt("GoogleUniversalAnalytics_optOut", 0) != 0;
 		if(!Analytics.gua.analyticsDisabled) {
 			Analytics.gua.beginHit(GoogleUniversalAnalytics.HitType.Screenview);
 			Analytics.gua.addScreenResolution(Screen.currentResolution.width, Screen.currentResolution.height);
@@ -449,8 +449,7 @@ public class Global : MonoBehaviour {
 	/// </summary>
 	public static Texture2D clone(Texture2D tex) {
 		if(!tex) return null;
-		Texture2D ret = tex;
-		return ret;
+		return tex;
 	}
 
 	public enum Where {
