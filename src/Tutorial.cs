@@ -61,20 +61,20 @@ public class Tutorial : MonoBehaviour
 			//which label we are showing
 			float index = (tutorialTime/(tutorialLabelDuration + tutorialLabelGap));
 
-			//time we finish displaying the current letter
+			//time we finish displaying the current label
 			float endTime = (Mathf.FloorToInt(index) * (tutorialLabelDuration + tutorialLabelGap)) + tutorialLabelDuration;
 
-			foreach(string letter in tutorial)
+			foreach(string label in tutorial)
 			{
 				// Compared by value, so duplicate strings in the array are drawn together while
 				// either is due.
-				if(letter == tutorial[Mathf.FloorToInt(index)] &&
+				if(label == tutorial[Mathf.FloorToInt(index)] &&
 				   endTime >= tutorialTime)
 				{
                     Global.borderLabel(new Rect(labelRectInScreen.xMin * Screen.width,
                         labelRectInScreen.yMin * Screen.height,
                         labelRectInScreen.width * Screen.width,
-                        labelRectInScreen.height * Screen.height), letter, Color.black, 2, labelStyle);
+                        labelRectInScreen.height * Screen.height), label, Color.black, 2, labelStyle);
 				}
 			}
 		}
